@@ -1,5 +1,4 @@
-// Plays the host's part in place of Unity: builds the menu (scene 0) and the maze (scene 1), then plays
-// lines from standard input.
+// The host's part, in place of Unity: builds the menu (scene 0) and the maze (scene 1), and plays input.
 using System;
 using System.Reflection;
 using TMPro;
@@ -28,7 +27,7 @@ public static class Program
         SceneManager.LoadScene(scene);
     }
 
-    // Plays a line such as "start", "wait 5", "w 30" or "d", and tells the state after it.
+    // Plays one line, such as "start", "wait 5" or "w 30", and tells the state after it.
     public static string Play(string line)
     {
         string[] words = (line + " 1").Split(' ');
@@ -80,9 +79,7 @@ public static class Program
         new GameObject().AddComponent<skybox>();
         foreach ((float x, float width, float depth) in new[] { (0f, 6f, 1f), (15f, 1f, 20f) })
         {
-            GameObject wall = new GameObject { tag = "Wall" };
-            wall.transform.position = new Vector3(x, 0f, 5f);
-            wall.AddComponent<Collider>().size = new Vector3(width, 2f, depth);
+            new GameObject { tag = "Wall", transform = { position = new Vector3(x, 0f, 5f) } }.AddComponent<Collider>().size = new Vector3(width, 2f, depth);
         }
         player = new GameObject().AddComponent<PlayerMovement>();
         player.animator = player.gameObject.AddComponent<Animator>();
@@ -90,7 +87,6 @@ public static class Program
         player.timerGO = new GameObject();
         player.timerGO.AddComponent<TimeScript>().timer = player.timer = player.timerGO.AddComponent<TextMeshProUGUI>();
         player.winText = new GameObject().AddComponent<TextMeshProUGUI>();
-        player.walls = new GameObject();
-        player.walls.transform.position = new Vector3(0f, 0f, 7f);
+        player.walls = new GameObject { transform = { position = new Vector3(0f, 0f, 7f) } };
     }
 }

@@ -40,9 +40,7 @@ public class Tests
     {
         Program.Load(1);
         Animator animator = Program.player.animator;
-        GameObject post = new GameObject();
-        post.transform.position = new Vector3(0f, 0f, 1.2f);
-        post.AddComponent<Collider>().size = new Vector3(1f, 2f, 1f);
+        new GameObject { transform = { position = new Vector3(0f, 0f, 1.2f) } }.AddComponent<Collider>().size = new Vector3(1f, 2f, 1f);
         Assert.StartsWith("maze: x 0.0 z 2.0", Play("w 10"));
         Assert.False(animator.GetBool("Static_b"));
         Assert.Equal(1f, animator.GetFloat("Speed_f"));
@@ -75,8 +73,10 @@ public class Tests
         Program.Load(1);
         PlayerMovement player = Program.player;
         Play("wait 110");
-        player.transform.position = new Vector3(0f, 0f, player.walls.transform.position.z + 3f);
-        Play("wait 1");
+        player.transform.position = new Vector3(0f, 0f, player.walls.transform.position.z + 2.9f);
+        Play("w 1");
+        Assert.False(player.animator.GetBool("Static_b"));
+        Play("w 1");
         Assert.True(player.animator.GetBool("Static_b"));
         Assert.EndsWith("timer '00:02' win 'You Completed in 00:02'", Play("wait 249"));
         Assert.StartsWith("menu", Play("wait 15"));
@@ -88,16 +88,19 @@ public class Tests
         Program.Load(1);
         skybox sky = Engine.objects[0].GetComponent<skybox>();
         Color target = default;
-        int fades = 0;
+        int last = -125;
         for (int i = 0; i < 300; i++)
         {
             Play("wait 1");
             Color from = Field(sky, "currentColor"), to = Field(sky, "targetColor"), now = RenderSettings.skybox.GetColor("_GroundColor");
-            Assert.True(to == target || from == target && to.a == 1f);
-            (target, fades) = (to, fades + (to == target ? 0 : 1));
+            if (to != target)
+            {
+                Assert.True(from == target && to.a == 1f && i - last == 125);
+                (target, last) = (to, i);
+            }
             Assert.True(Between(now.r, from.r, to.r) && Between(now.g, from.g, to.g) && Between(now.b, from.b, to.b) && Between(now.a, from.a, to.a));
         }
-        Assert.Equal(3, fades);
+        Assert.Equal(250, last);
     }
 
     static bool Between(float value, float from, float to) => (value - from) * (value - to) <= 1e-6f;
