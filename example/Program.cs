@@ -1,4 +1,4 @@
-// The host's part, in place of Unity: builds the menu (scene 0) and the maze (scene 1), and plays input.
+// The host's part: builds the menu (scene 0) and the maze (scene 1), and plays input.
 using System;
 using System.Reflection;
 using TMPro;
@@ -24,10 +24,11 @@ public static class Program
     public static void Load(int scene)
     {
         SceneManager.builders = new Action[] { BuildMenu, BuildMaze };
+        Engine.loads.Clear();
         SceneManager.LoadScene(scene);
     }
 
-    // Plays one line, such as "start", "wait 5" or "w 30", and tells the state after it.
+    // Plays one line, such as "wait 5" or "w 30", and tells the state after it.
     public static string Play(string line)
     {
         string[] words = (line + " 1").Split(' ');

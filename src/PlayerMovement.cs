@@ -19,6 +19,7 @@ public class PlayerMovement : MonoBehaviour
     [SerializeField] private float interactionDistance;
     [SerializeField] private bool wall;
     private bool _static = true;
+    private bool _turning;
     RaycastHit hit;
     Ray ray;
 
@@ -39,6 +40,8 @@ public class PlayerMovement : MonoBehaviour
     //Rotates the player once
     IEnumerator RotatePlayer(Quaternion targetRotation)
     {
+        if (_turning) yield break;
+        _turning = true;
         while (this.transform.rotation != targetRotation)
         {
             float elapsedTime = 0;
@@ -54,6 +57,7 @@ public class PlayerMovement : MonoBehaviour
             // Snapping to the exact target makes the outer loop's inequality test end.
             transform.rotation = targetRotation;
         }
+        _turning = false;
         yield return null;
     }
 
@@ -84,6 +88,7 @@ public class PlayerMovement : MonoBehaviour
             string time = timer.text;
             timerGO.SetActive(false);
             winText.text = "You Completed in " + time;
+            enabled = false;
             yield return new WaitForSeconds(5);
             SceneManager.LoadSceneAsync(0);
         }

@@ -1,5 +1,4 @@
-// Stand-in for Unity's scene manager, Unity UI and TextMeshPro: the members that src/ uses, and
-// the scene builders that the host sets.
+// Stand-in for Unity's scene manager, Unity UI and TextMeshPro, and the host's scene builders.
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager

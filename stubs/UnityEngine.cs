@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the members that src/ uses, and those the host needs to drive it.
+// Stand-in for the Unity engine: the members that src/ and the host use.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -41,6 +41,7 @@ public class Component
 public class MonoBehaviour : Component
 {
     internal bool started;
+    public bool enabled = true;
     readonly List<(IEnumerator body, int frame)> routines = new();
 
     // Runs at once up to the first yield, then each frame or once its wait is over.
@@ -55,7 +56,7 @@ public class MonoBehaviour : Component
 
     public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Call(methodName));
 
-    internal object Call(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+    internal object Call(string name) => !enabled ? null : GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
 
     internal void Resume()
     {
@@ -76,7 +77,7 @@ public class Transform
     public void Translate(Vector3 translation) => position += rotation * translation;
 }
 
-// A box of this size around its object.
+// A box around its object.
 public class Collider : Component
 {
     public Vector3 size;
@@ -131,7 +132,7 @@ public enum KeyCode { W, A, S, D, UpArrow, DownArrow, LeftArrow, RightArrow }
 
 public static class Input
 {
-    // Set by the host: keys held, and those taken hold of in this frame.
+    // Set by the host: keys held, and those pressed this frame.
     public static readonly HashSet<KeyCode> held = new(), pressed = new();
 
     public static bool GetKey(KeyCode key) => held.Contains(key);
@@ -198,7 +199,7 @@ public struct Vector3(float x, float y, float z)
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 }
 
-// Only a turn about the up axis, in degrees: the only kind the scripts make.
+// Only a turn about the up axis, in degrees.
 public struct Quaternion
 {
     float angle;
@@ -259,7 +260,7 @@ public struct RaycastHit
 
 public static class Physics
 {
-    // The nearest box that the ray enters within maxDistance; not one that holds its origin.
+    // The nearest box that the ray enters within maxDistance from outside.
     public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
     {
         hitInfo = new();

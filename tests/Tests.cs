@@ -56,7 +56,7 @@ public class Tests
         Play("wait 9");
         Assert.Equal(90f, Program.player.transform.rotation.eulerAngles.y);
         Assert.StartsWith("maze: x 1.0 z 0.0 facing 90", Play("w 5"));
-        Assert.Contains("facing 0 ", Play("left", "wait 20"));
+        Assert.Contains("facing 0 ", Play("left", "wait 8", "a", "wait 20"));
         Assert.Contains("facing 180 ", Play("s", "wait 20"));
     }
 
@@ -79,7 +79,7 @@ public class Tests
         Play("w 1");
         Assert.True(player.animator.GetBool("Static_b"));
         Assert.EndsWith("timer '00:02' win 'You Completed in 00:02'", Play("wait 249"));
-        Assert.StartsWith("menu", Play("wait 15"));
+        Assert.EndsWith("'100%'", Play("wait 6", "start", "wait 5"));
     }
 
     [Fact]
