@@ -1,4 +1,4 @@
-// The host's part: builds the menu (scene 0) and the maze (scene 1), and plays input.
+// The host's part: builds the scenes and plays input.
 using System;
 using System.Reflection;
 using TMPro;
@@ -28,7 +28,7 @@ public static class Program
         SceneManager.LoadScene(scene);
     }
 
-    // Plays one line, such as "wait 5" or "w 30", and tells the state after it.
+    // Plays one line and tells the state after it.
     public static string Play(string line)
     {
         string[] words = (line + " 1").Split(' ');

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the members that src/ and the host use.
+// Stand-in for the Unity engine: members that src/ and the host use.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,7 +56,7 @@ public class MonoBehaviour : Component
 
     public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Call(methodName));
 
-    internal object Call(string name) => !enabled ? null : GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
+    internal object Call(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
 
     internal void Resume()
     {
@@ -170,13 +170,16 @@ public static class Engine
     {
         foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray().Where(b => b.gameObject.activeSelf))
         {
-            if (!behaviour.started)
+            if (behaviour.enabled)
             {
-                behaviour.started = true;
-                behaviour.Call("Start");
+                if (!behaviour.started)
+                {
+                    behaviour.started = true;
+                    behaviour.Call("Start");
+                }
+                behaviour.Call("FixedUpdate");
+                behaviour.Call("Update");
             }
-            behaviour.Call("FixedUpdate");
-            behaviour.Call("Update");
             behaviour.Resume();
         }
         foreach (AsyncOperation load in loads.ToArray())
