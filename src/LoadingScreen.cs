@@ -9,14 +9,14 @@ using TMPro;
 public class LoadingScreen : MonoBehaviour
 {
     public TextMeshProUGUI progressText;
-    private Slider mygameObject;
+    private Slider slider;
     public float progress;
 
     // Start is called before the first frame update
     void Start()
     {
         // The Slider has to sit on the same GameObject as this script.
-        mygameObject = gameObject.GetComponent<Slider>();
+        slider = gameObject.GetComponent<Slider>();
         StartCoroutine("LoadingGameScene");
 
     }
@@ -31,7 +31,7 @@ public class LoadingScreen : MonoBehaviour
             // Unity reports load progress only up to 0.9 until the scene activates, so dividing by
             // 0.9 maps it to 0..1. For example, 0.45 becomes 0.5 and shows "50%".
             progress = Mathf.Clamp01(asyncLoad.progress / 0.9f);
-            mygameObject.value = progress;
+            slider.value = progress;
             progressText.text = (progress * 100).ToString() + "%";
             Debug.Log(progress);
             yield return null;
